@@ -35,6 +35,7 @@ public class LevelSniper : MonoBehaviour
                 case GameState.GAMESHOP:
                 case GameState.GAMESTORE:
                 case GameState.GAMELEVEL:
+                case GameState.GAMERANK:
                     Messenger<string>.Broadcast("ResponseStoreBtn", "BackBtn");
                     break;
                 case GameState.GAMEOVER:
@@ -60,8 +61,8 @@ public class LevelSniper : MonoBehaviour
         }
         // Example: furthest level 20 gives page 1, position 2, so levels 19 and 20 are open on
         // that page.
-        iPage = curPage = GameData.level_DefaultMode2 / 18;//当前所在关卡的页数
-        curPos = GameData.level_DefaultMode2 % 18;//当前所在关卡的位置
+        iPage = curPage = (GameData.level_DefaultMode2 - 1) / 18;//当前所在关卡的页数
+        curPos = (GameData.level_DefaultMode2 - 1) % 18 + 1;//当前所在关卡的位置
         // Selection starts on the furthest level reached, drawn with Level_Box2.
         GameData.levelSelected_DefaultMode = GameData.level_DefaultMode2;
         showLevels(curPage, curPos - 1);

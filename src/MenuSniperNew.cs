@@ -67,9 +67,10 @@ public class MenuSniperNew : MonoBehaviour
         }
         else if ("CJBtn".Equals(btnname))
         {
-            // Achievements use the highest level across maps 1 to 3: 12, 30 and 7 give 30.
+            // Achievements use the highest level across all four maps: 12, 30, 7 and 20 give 30.
             int ranks = GameData.level_DefaultMode_MAP1 > GameData.level_DefaultMode_MAP2 ? GameData.level_DefaultMode_MAP1 : GameData.level_DefaultMode_MAP2;
             ranks = ranks > GameData.level_DefaultMode_MAP3 ? ranks : GameData.level_DefaultMode_MAP3;
+            ranks = ranks > GameData.level_DefaultMode_MAP4 ? ranks : GameData.level_DefaultMode_MAP4;
             U3dCallAndroid.ShowAchievementsRequested(ranks);
         }
     }

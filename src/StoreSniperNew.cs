@@ -131,9 +131,9 @@ public class StoreSniperNew : MonoBehaviour {
 			return;
 		} else if ("SettingsBtn".Equals(btnname)) {
 			ShowStore(GameState.GAMESETTING);
-			// Inverse of OnSensitivity: the 0.03 offset is removed and the value truncated to
+			// Inverse of OnSensitivity: the 0.03 offset is removed and the value rounded to
 			// hundredths. For example, 0.53 gives a slider value of 0.5.
-			float fss = ((int)((GameData.sensitivityValue - 0.03f) * 100)) * 0.01f;
+			float fss = Mathf.Round((GameData.sensitivityValue - 0.03f) * 100) * 0.01f;
 			sensitivity.sliderValue = fss;
 			return;
 		} else if ("WeaponsBtn".Equals(btnname)) {
