@@ -30,7 +30,9 @@ public class Player : MonoBehaviour {
 		
 		// A drag turns the view; maps without bLookDownMap keep it from going below level.
 		yaw += Input.GetAxis("Mouse X") * GameData.sensitivityValue;
-		pitch = Mathf.Clamp(pitch - Input.GetAxis("Mouse Y") * GameData.sensitivityValue, -80, GameData.bLookDownMap ? 80 : 0);
+		pitch -= Input.GetAxis("Mouse Y") * GameData.sensitivityValue;
+		if (pitch > 0 && !GameData.bLookDownMap)
+			pitch = 0;
 		transform.eulerAngles = new Vector3(pitch, yaw, 0);
 		
 		if (bPressedSightBtn) {

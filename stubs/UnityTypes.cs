@@ -59,7 +59,6 @@ namespace UnityEngine
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
-		public static float Clamp(float value, float min, float max) { return Math.Min(Math.Max(value, min), max); }
 	}
 
 	public static class Random

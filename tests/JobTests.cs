@@ -221,6 +221,10 @@ public class JobTests {
 		GameData.medicalCount = 1;
 		Do("wait 0.1");
 		Assert.DoesNotContain("medicalSS", Screen);
+		// A drag turns the view, never below level on this map.
+		Do("drag 10 -10");
+		Assert.Equal(0, GameObject.Find("_Player").transform.eulerAngles.x);
+		Assert.Equal(5.3f, GameObject.Find("_Player").transform.eulerAngles.y, 3);
 	}
 	
 	[Fact]
