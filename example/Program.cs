@@ -29,7 +29,6 @@ public static class Program {
 	public static bool Command(string line) {
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		float a = 0, b = 0;
-		bool numbers = w.Length == 3 && float.TryParse(w[1], out a) && float.TryParse(w[2], out b);
 		if (w.Length == 3 && w[0] == "click") {
 			Scene.gui.SendMessage(w[1], w[2]);
 		} else if (w.Length == 3 && w[0] == "slider" && GameObject.Find(w[1]) && GameObject.Find(w[1]).GetComponent<UISlider>() && float.TryParse(w[2], out a)) {
@@ -42,7 +41,7 @@ public static class Program {
 					go.GetComponent<UIInput>().label.text = line.Trim().Substring(4).Trim();
 		} else if (w.Length == 2 && w[0] == "key" && w[1] == "escape") {
 			Engine.SetInput(true, 0, 0);
-		} else if (numbers && w[0] == "drag") {
+		} else if (w.Length == 3 && w[0] == "drag" && float.TryParse(w[1], out a) && float.TryParse(w[2], out b)) {
 			Engine.SetInput(false, a, b);
 		} else if (w.Length == 2 && w[0] == "wait" && float.TryParse(w[1], out a)) {
 			for (float end = Time.time + a - FrameSeconds; Time.time < end - 0.001f; )

@@ -42,6 +42,17 @@ public class JobTests {
 		Do("click MenuBtnResponse PlayBtn", "click ResponseStoreBtn PlayBtn");
 	}
 	
+	// Ends the level in a fail, which opens the result screen.
+	void Fail() {
+		Player.lifeValue = 0;
+		Do("wait 0.1");
+	}
+	
+	// The result's shop opens the weapons or the settings page, at random.
+	static void AssertShopOpened() {
+		Assert.True(GameData.gameState == GameState.GAMESWITCHWEAPONS ? Shown("weaponObj") : Shown("settingObj"));
+	}
+	
 	// Turns to the gangsters 12 degrees left, ahead (first) and right (at its head), and fires at each.
 	void KillAll() {
 		Do("click ResponsePlayBtn FireBtn", "drag -22.64 0", "click ResponsePlayBtn FireBtn", "drag 45.28 2.5", "click ResponsePlayBtn FireBtn");
@@ -119,9 +130,9 @@ public class JobTests {
 		Assert.Equal(GameState.GAMEMENU, GameData.gameState);
 		Assert.False(Shown("rankObj"));
 		Play();
-		Player.lifeValue = 0;
-		Do("wait 0.1", "key escape");
-		Assert.True(GameData.gameState == GameState.GAMESWITCHWEAPONS ? Shown("weaponObj") : Shown("settingObj"));
+		Fail();
+		Do("key escape");
+		AssertShopOpened();
 		Assert.False(Shown("gameOverObj"));
 	}
 	
@@ -316,21 +327,21 @@ public class JobTests {
 	public void Job12_ResultButtonsPlayAgainOrLeave() {
 		Start();
 		Play();
-		Player.lifeValue = 0;
-		Do("wait 0.1", "click ResponseGameOverBtn Rank", "click ResponseGameOverBtn ShareBtn");
+		Fail();
+		Do("click ResponseGameOverBtn Rank", "click ResponseGameOverBtn ShareBtn");
 		Assert.Contains("U3dCallAndroid.ShowLeaderboardsRequested 1 1\nU3dCallAndroid.ShareOther\n", printed.ToString());
 		Do("click ResponseGameOverBtn RestartBtn");
 		Assert.True(Shown("playObj") && !Shown("gameOverObj"));
 		Assert.Equal(100, Player.lifeValue);
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Gangsters").Length);
-		Player.lifeValue = 0;
-		Do("wait 0.1", "click ResponseGameOverBtn NextLevelBtn");
+		Fail();
+		Do("click ResponseGameOverBtn NextLevelBtn");
 		Assert.Equal(2, GameData.levelSelected_DefaultMode);
 		Assert.Equal(2, GameData.level_DefaultMode_MAP3);
 		Assert.Contains("level=LV:2", Screen);
-		Player.lifeValue = 0;
-		Do("wait 0.1", "click ResponseGameOverBtn ShopBtn");
-		Assert.True(GameData.gameState == GameState.GAMESWITCHWEAPONS ? Shown("weaponObj") : Shown("settingObj"));
+		Fail();
+		Do("click ResponseGameOverBtn ShopBtn");
+		AssertShopOpened();
 		Assert.False(Shown("playObj"));
 	}
 	
