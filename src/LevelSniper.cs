@@ -58,6 +58,9 @@ public class LevelSniper : MonoBehaviour
             case 3:
                 GameData.level_DefaultMode2 = GameData.level_DefaultMode_MAP3;
                 break;
+            case 4:
+                GameData.level_DefaultMode2 = GameData.level_DefaultMode_MAP4;
+                break;
         }
         // Example: furthest level 20 gives page 1, position 2, so levels 19 and 20 are open on
         // that page.

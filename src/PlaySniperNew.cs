@@ -24,7 +24,7 @@ public class PlaySniperNew : MonoBehaviour {
 	public UISlicedSprite clipSS;
 	public UISlicedSprite gSS;
 	
-	private float timeS;
+	private float timeS, clipTimeS;
 	private float switchWTime;
 	
 	public UILabel level;
@@ -59,21 +59,21 @@ public class PlaySniperNew : MonoBehaviour {
 			switchObj.gameObject.SetActiveRecursively(true);
 			backObj.gameObject.SetActiveRecursively(true);
 		}
-		SSColor(medicalSS, GameData.medicalCount);
+		SSColor(medicalSS, GameData.medicalCount, ref timeS);
 		// Gun 7 keeps its count on its own sprite (gSS), so only that sprite flashes while it is
 		// selected.
 		if (GameData.curSelectedGun == 7)
-			SSColor(gSS, GameData.gunsBulletsClip[GameData.curSelectedGun]);
+			SSColor(gSS, GameData.gunsBulletsClip[GameData.curSelectedGun], ref clipTimeS);
 		else
-			SSColor(clipSS, GameData.gunsBulletsClip[GameData.curSelectedGun]);
+			SSColor(clipSS, GameData.gunsBulletsClip[GameData.curSelectedGun], ref clipTimeS);
 	}
 	
 	/// <summary>
 	/// Toggles the sprite between white and red every 0.5 s while count is zero or below. Once
 	/// count is positive it resets to white, but only after at least one flash has happened (timeS
-	/// nonzero).
+	/// nonzero); timeS is that sprite's own timer.
 	/// </summary>
-	public void SSColor(UISlicedSprite ss, int count) {
+	public void SSColor(UISlicedSprite ss, int count, ref float timeS) {
 		if (count <= 0) {
 			if (Time.time - timeS > 0.5f) {
 				timeS = Time.time;

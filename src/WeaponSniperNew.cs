@@ -180,8 +180,10 @@ public class WeaponSniperNew : MonoBehaviour {
 		} else if ("BuyBullet".Equals(btnname)) {
 			if (GameData.Buy("10", GameData.gunsBulletsPrice[curSelectedGun]) != 0) {
 				GameData.saveGunBulletsClip(curSelectedGun, GameData.gunsBulletsClip[curSelectedGun] + 10);
-				// Slot index is the gun number mod 3, its position on its page.
-				bulletCount[curSelectedGun % 3].text = string.Empty + GameData.gunsBulletsClip[curSelectedGun] + "/X";
+				// Slot index is the gun number mod 3, its position on its page; only the shown page's
+				// slots are written.
+				if (curSelectedGun / curPageCounts == curPage)
+					bulletCount[curSelectedGun % 3].text = string.Empty + GameData.gunsBulletsClip[curSelectedGun] + "/X";
 				coins.text = string.Empty + GameData.coinCount;
 			}
 		} else if ("UnlockBtn".Equals(btnname)) {

@@ -360,6 +360,10 @@ public class JobTests {
 		GameData.gunBActivate[6] = true;
 		Do("click ResponseWeaponsBtn W_Next", "click ResponseWeaponsBtn WeaponW7");
 		Assert.Equal(6, PlayerPrefs.GetInt("curSelectedJiQiang", 0));
+		// Bullets bought for gun 1 while page 3 is shown leave page 3's count of gun 7 as it is.
+		GameData.coinCount = 500;
+		Do("click ResponseWeaponsBtn WeaponW1", "click ResponseWeaponsBtn W_Next", "click ResponseWeaponsBtn BuyBullet");
+		Assert.Contains("bulletCount=3/X coins=450", Screen);
 	}
 	
 	[Fact]
