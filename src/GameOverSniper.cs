@@ -32,7 +32,7 @@ public class GameOverSniper : MonoBehaviour
             int num = 0;//星数
             // Stars by hit ratio: 9 hits in 10 shots is 0.9, three stars; 0.7 gives two; 0.45 up
             // to 0.65 gives one; below 0.45 none.
-            float rateHit = (float)GameData.shoothited / (float)GameData.shootCount;
+            float rateHit = (float)GameData.shoothited / GameData.shootCount;
             if (rateHit > 0.85f)
             {
                 num = 3;

@@ -39,7 +39,7 @@ public class PlaySniperNew : MonoBehaviour {
 		preCameraFovSV = cameraFovS.sliderValue;
 		// Slider 0..1 maps linearly onto fovmin..fovmax. For example, with 0.5 the fov is the
 		// midpoint of the range.
-		GameData.fov = (float)(cameraFovS.sliderValue * (GameData.fovmax - GameData.fovmin) + GameData.fovmin);
+		GameData.fov = cameraFovS.sliderValue * (GameData.fovmax - GameData.fovmin) + GameData.fovmin;
 	}
 	
 	void Update () {
@@ -187,7 +187,7 @@ public class PlaySniperNew : MonoBehaviour {
 				Player.lifeValue += 40;
 				if (Player.lifeValue > 100)
 					Player.lifeValue = 100;
-				GameData.saveMedical(GameData.medicalCount = GameData.medicalCount - 1);
+				GameData.saveMedical(GameData.medicalCount - 1);
 			} else {
 				int r = ClickBuy(5, GameData.medicalPrice);
 				if (r != 0)
@@ -243,7 +243,7 @@ public class PlaySniperNew : MonoBehaviour {
 	/// </summary>
 	public void DoCameraFovS() {
 		if (Mathf.Abs(preCameraFovSV - cameraFovS.sliderValue) >= 0.05f) {
-			GameData.fov = (float)(cameraFovS.sliderValue * 37 + GameData.fovmin);
+			GameData.fov = cameraFovS.sliderValue * 37 + GameData.fovmin;
 			preCameraFovSV = cameraFovS.sliderValue;
 			Camera.mainCamera.fov = GameData.fov;
 		}
