@@ -105,7 +105,7 @@ public class LevelSniper : MonoBehaviour
                 stars[i].SetActiveRecursively(true);
                 levelsNum[i].gameObject.SetActiveRecursively(true);
                 UISprite[] usSprites1 = stars[i].GetComponentsInChildren<UISprite>();
-                int num = GameData.getStars(iPage * 18 + i + 1);
+                int num = GameData.getStars(level);
                 int j = 0;
                 if (i < pos)
                 {

@@ -294,7 +294,6 @@ public class StoreSniperNew : MonoBehaviour {
 	
 	public UISlicedSprite[] mapss;
 	public GameObject[] maps;
-	static System.Collections.Generic.Dictionary<string, int> aa;
 	public void OnSensitivity() {
 		// Truncates the slider to hundredths and adds 0.03. For example, 0.478 gives 0.47 + 0.03 =
 		// 0.5.

@@ -70,7 +70,7 @@ public class WeaponSniperNew : MonoBehaviour {
 				locks[i].SetActiveRecursively(true);
 			}
 			
-			weaponsObjs[curPage * curPageCounts + i].SetActiveRecursively(true);
+			weaponsObjs[index].SetActiveRecursively(true);
 		}
 	}
 	
@@ -183,7 +183,7 @@ public class WeaponSniperNew : MonoBehaviour {
 				// Slot index is the gun number mod 3, its position on its page; only the shown page's
 				// slots are written.
 				if (curSelectedGun / curPageCounts == curPage)
-					bulletCount[curSelectedGun % 3].text = string.Empty + GameData.gunsBulletsClip[curSelectedGun] + "/X";
+					bulletCount[curSelectedGun % curPageCounts].text = string.Empty + GameData.gunsBulletsClip[curSelectedGun] + "/X";
 				coins.text = string.Empty + GameData.coinCount;
 			}
 		} else if ("UnlockBtn".Equals(btnname)) {
