@@ -5,9 +5,9 @@ using UnityEngine;
 /// ReloadComplete.
 /// </summary>
 public class GangsterAnimNew : MonoBehaviour { 
-	private string preAimName;
+	private string preAnimName;
 	private bool bReload;
-	private bool bTest;
+	private bool bStartingLoop;
 	// Use this for initialization
 	void Start () {
 		animation.Stop();
@@ -27,17 +27,17 @@ public class GangsterAnimNew : MonoBehaviour {
 			}
 			// Restarts a looping clip if the crossfade has not begun playing. The flag clears once
 			// it is playing.
-			if (bTest) {
+			if (bStartingLoop) {
 				if (!animation.isPlaying) {
-					animation.CrossFade(preAimName);
+					animation.CrossFade(preAnimName);
 				} else {
-					bTest = false;
+					bStartingLoop = false;
 				}
 			}
 	}
 	
 	public void playAnimByName(string animName) {
-		preAimName = animName;
+		preAnimName = animName;
 		
 		if (animName.StartsWith("die") || animName.Contains("reload")) {
 			// Forcing Once overrides the Loop mode set in Start, so isPlaying turns false when the
@@ -49,12 +49,12 @@ public class GangsterAnimNew : MonoBehaviour {
 				bReload = true;
 			}
 			
-			bTest = false;
+			bStartingLoop = false;
 			
 			return;
 		}
 		
 		animation.CrossFade(animName);
-		bTest = true;
+		bStartingLoop = true;
 	}
 }

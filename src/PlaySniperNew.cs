@@ -24,7 +24,7 @@ public class PlaySniperNew : MonoBehaviour {
 	public UISlicedSprite clipSS;
 	public UISlicedSprite gSS;
 	
-	private float timeS, clipTimeS;
+	private float medicalTimeS, clipTimeS;
 	private float switchWTime;
 	
 	public UILabel level;
@@ -59,7 +59,7 @@ public class PlaySniperNew : MonoBehaviour {
 			switchObj.gameObject.SetActiveRecursively(true);
 			backObj.gameObject.SetActiveRecursively(true);
 		}
-		SSColor(medicalSS, GameData.medicalCount, ref timeS);
+		SSColor(medicalSS, GameData.medicalCount, ref medicalTimeS);
 		// Gun 7 keeps its count on its own sprite (gSS), so only that sprite flashes while it is
 		// selected.
 		if (GameData.curSelectedGun == 7)
