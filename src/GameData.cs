@@ -15,12 +15,12 @@ public class GameData {
 	public static bool[] mapBActivate = LoadBools("mapBActivate", new bool[] { true, false, false, true });
 	public static int[] mapPrice = { 0, 300, 1000, 0 };
 	
-	// Furthest level reached on each map; level_DefaultMode2 is that of curMap.
+	// Furthest level reached on each map; level_DefaultMode_CurMap is that of curMap.
 	public static int level_DefaultMode_MAP1 = PlayerPrefs.GetInt("level_DefaultMode_MAP1", 1);
 	public static int level_DefaultMode_MAP2 = PlayerPrefs.GetInt("level_DefaultMode_MAP2", 1);
 	public static int level_DefaultMode_MAP3 = PlayerPrefs.GetInt("level_DefaultMode_MAP3", 1);
 	public static int level_DefaultMode_MAP4 = PlayerPrefs.GetInt("level_DefaultMode_MAP4", 1);
-	public static int level_DefaultMode2 = level_DefaultMode_MAP3;
+	public static int level_DefaultMode_CurMap = level_DefaultMode_MAP3;
 	public static int levelSelected_DefaultMode = 1;
 	
 	public static int defensePower = PlayerPrefs.GetInt("defensePower", 0);
@@ -70,7 +70,7 @@ public class GameData {
 	}
 	
 	public static void saveLevelDefaultMode(int level) {
-		level_DefaultMode2 = level;
+		level_DefaultMode_CurMap = level;
 		switch (curMap) {
 		case 1:
 			level_DefaultMode_MAP1 = level;

@@ -66,7 +66,7 @@ public class GameOverSniper : MonoBehaviour
                 }
             }
             //更新关卡
-            if (GameData.levelSelected_DefaultMode + 1 > GameData.level_DefaultMode2)
+            if (GameData.levelSelected_DefaultMode + 1 > GameData.level_DefaultMode_CurMap)
             {
                 GameData.saveLevelDefaultMode(GameData.levelSelected_DefaultMode + 1);
             }
@@ -113,7 +113,7 @@ public class GameOverSniper : MonoBehaviour
             // Advancing also raises saved progress when the new level is beyond the furthest
             // reached.
             GameData.levelSelected_DefaultMode++;
-            if (GameData.level_DefaultMode2 < GameData.levelSelected_DefaultMode)
+            if (GameData.level_DefaultMode_CurMap < GameData.levelSelected_DefaultMode)
             {
                 GameData.saveLevelDefaultMode(GameData.levelSelected_DefaultMode);
             }

@@ -50,24 +50,24 @@ public class LevelSniper : MonoBehaviour
         switch (GameData.curMap)
         {
             case 1:
-                GameData.level_DefaultMode2 = GameData.level_DefaultMode_MAP1;
+                GameData.level_DefaultMode_CurMap = GameData.level_DefaultMode_MAP1;
                 break;
             case 2:
-                GameData.level_DefaultMode2 = GameData.level_DefaultMode_MAP2;
+                GameData.level_DefaultMode_CurMap = GameData.level_DefaultMode_MAP2;
                 break;
             case 3:
-                GameData.level_DefaultMode2 = GameData.level_DefaultMode_MAP3;
+                GameData.level_DefaultMode_CurMap = GameData.level_DefaultMode_MAP3;
                 break;
             case 4:
-                GameData.level_DefaultMode2 = GameData.level_DefaultMode_MAP4;
+                GameData.level_DefaultMode_CurMap = GameData.level_DefaultMode_MAP4;
                 break;
         }
         // Example: furthest level 20 gives page 1, position 2, so levels 19 and 20 are open on
         // that page.
-        iPage = curPage = (GameData.level_DefaultMode2 - 1) / 18;//当前所在关卡的页数
-        curPos = (GameData.level_DefaultMode2 - 1) % 18 + 1;//当前所在关卡的位置
+        iPage = curPage = (GameData.level_DefaultMode_CurMap - 1) / 18;//当前所在关卡的页数
+        curPos = (GameData.level_DefaultMode_CurMap - 1) % 18 + 1;//当前所在关卡的位置
         // Selection starts on the furthest level reached, drawn with Level_Box2.
-        GameData.levelSelected_DefaultMode = GameData.level_DefaultMode2;
+        GameData.levelSelected_DefaultMode = GameData.level_DefaultMode_CurMap;
         showLevels(curPage, curPos - 1);
     }
     /// <summary>

@@ -168,7 +168,7 @@ public class StoreSniperNew : MonoBehaviour {
 				// Button order does not match curMap: Map1 uses curMap 3, Map2 uses 2, Map3 uses 1
 				// and Map4 uses 4. MapSelected still uses the button order.
 				GameData.curMap = 3;
-				GameData.level_DefaultMode2 = GameData.level_DefaultMode_MAP3;
+				GameData.level_DefaultMode_CurMap = GameData.level_DefaultMode_MAP3;
 				GameData.gameState = GameState.GAMELEVEL;
 				Messenger.Broadcast("showLevels");
 				
@@ -188,7 +188,7 @@ public class StoreSniperNew : MonoBehaviour {
 				}
 				
 				GameData.curMap = 2;
-				GameData.level_DefaultMode2 = GameData.level_DefaultMode_MAP2;
+				GameData.level_DefaultMode_CurMap = GameData.level_DefaultMode_MAP2;
 				GameData.gameState = GameState.GAMELEVEL;
 				Messenger.Broadcast("showLevels");
 				MapSelected(1);
@@ -206,14 +206,14 @@ public class StoreSniperNew : MonoBehaviour {
 				}
 				
 				GameData.curMap = 1;
-				GameData.level_DefaultMode2 = GameData.level_DefaultMode_MAP1;
+				GameData.level_DefaultMode_CurMap = GameData.level_DefaultMode_MAP1;
 				GameData.gameState = GameState.GAMELEVEL;
 				Messenger.Broadcast("showLevels");
 				
 				MapSelected(2);
 			} else if ("Map4Btn".Equals(btnname)) {
 				GameData.curMap = 4;
-				GameData.level_DefaultMode2 = GameData.level_DefaultMode_MAP4;
+				GameData.level_DefaultMode_CurMap = GameData.level_DefaultMode_MAP4;
 				GameData.gameState = GameState.GAMELEVEL;
 				Messenger.Broadcast("showLevels");
 				
